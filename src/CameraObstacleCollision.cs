@@ -79,9 +79,7 @@ public class CameraObstacleCollision : MonoBehaviour
                 t += "\"HeadPosition\": \"" + headScript.headPosition.ToString("F4") + "\",\n";
                 t += "\"HeadRotation\": \"" + headScript.headRotEuler + "\",\n";
                 t += "\"ReferencePosition\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\",\n";
-                // ReferenceRotation records cameraStartingPosition, the same value as
-                // ReferencePosition.
-                t += "\"ReferenceRotation\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\"\n";
+                t += "\"ReferenceRotation\": \"" + headScript.cameraStartingRotation.ToString("F4") + "\"\n";
                 t += logger.CloseEvent();
                 logger.Add(t);
             }
@@ -157,7 +155,7 @@ public class CameraObstacleCollision : MonoBehaviour
                 t += "\"HeadPosition\": \"" + headScript.headPosition.ToString("F4") + "\",\n";
                 t += "\"HeadRotation\": \"" + headScript.headRotEuler + "\",\n";
                 t += "\"ReferencePosition\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\",\n";
-                t += "\"ReferenceRotation\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\"\n";
+                t += "\"ReferenceRotation\": \"" + headScript.cameraStartingRotation.ToString("F4") + "\"\n";
                 t += logger.CloseEvent();
                 logger.Add(t);
             }

@@ -82,9 +82,10 @@ namespace Example
             Make("ARCore_Controller").With<HelloARController>();
             Make("Point Cloud");
 
+            // the floor detector updates first, so that the head tracker reads this frame's distance
+            Make("FloorDetector").With<DetectDistanceToFloor>();
             Make("HeadPositionTracker").With<AudioSource>().With<HeadPositionManager>();
             Make("Logger").With<LoggingBehaviour>();
-            Make("FloorDetector").With<DetectDistanceToFloor>();
 
             // the floor, the lanes and the landing platform follow the calibrated floor
             Make("debugFloor", 0, -1.5f).Box(new Vector3(10, 0, 20)).With<PlayFloorPos>();

@@ -2,8 +2,9 @@
 // that the game's scripts look up, and the buttons wired to the methods they call.
 //
 // Training: the trainee stands at the origin looking along +z, above three lanes 0.6 m wide
-// (x = -0.6, 0, 0.6). Obstacles come from z = 6 toward the goals at z = -2.5 and pass the Tracker
-// at z = -1; the start and stop buttons stand to the left and the right, off the straight-ahead gaze.
+// (x = -0.6, 0, 0.6). Obstacles come from z = 6, pass the Tracker at z = -1 and end at the goals
+// at z = -2.5, narrow enough that the middle obstacle meets only its own. The start and stop
+// buttons stand to the left and the right, off the straight-ahead gaze.
 using UnityEngine;
 using UnityEngine.UI;
 using GoogleARCore.HelloAR;
@@ -105,9 +106,9 @@ namespace Example
             Make("ObstacleSpawnerRight", 0.6f, 0, 6);
             Make("Obstacles", tag: "Obstacles");
             Make("Tracker", 0, -0.5f, -1).Box(new Vector3(3, 4, 0.2f), trigger: true);
-            Make("ObstacleGoalLeft", -0.6f, -0.5f, -2.5f).Box(new Vector3(0.6f, 4, 0.2f), trigger: true);
-            Make("ObstacleGoal", 0, -0.5f, -2.5f).Box(new Vector3(0.6f, 4, 0.2f), trigger: true);
-            Make("ObstacleGoalRight", 0.6f, -0.5f, -2.5f).Box(new Vector3(0.6f, 4, 0.2f), trigger: true);
+            Make("ObstacleGoalLeft", -0.6f, -0.5f, -2.5f).Box(new Vector3(0.2f, 4, 0.2f), trigger: true);
+            Make("ObstacleGoal", 0, -0.5f, -2.5f).Box(new Vector3(0.2f, 4, 0.2f), trigger: true);
+            Make("ObstacleGoalRight", 0.6f, -0.5f, -2.5f).Box(new Vector3(0.2f, 4, 0.2f), trigger: true);
             foreach (string sound in new[] { "ObstacleAudioPlayer", "cowAudio", "pigAudio", "birdAudio", "goatAudio" })
                 Make(sound).With<AudioSource>();
 

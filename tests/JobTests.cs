@@ -147,13 +147,15 @@ public class JobTests
         StartSet(seed);
         Transform[] wave = Obstacles();
         Vector3[] last = new Vector3[3];
+        Quaternion[] turned = new Quaternion[3];
         while (wave[0])
         {
-            for (int i = 0; i < 3; i++) last[i] = wave[i].position;
+            for (int i = 0; i < 3; i++) (last[i], turned[i]) = (wave[i].position, wave[i].rotation);
             Do("wait 0.1");
         }
         for (int i = 0; i < 3; i++)
         {
+            Assert.Equal(turned[1].eulerAngles.x, turned[i].eulerAngles.x, 2);
             Assert.Equal(GameObject.Find(new[] { "ObstacleGoalLeft", "ObstacleGoal", "ObstacleGoalRight" }[i]).transform.position.x, last[i].x, 3);
             Assert.InRange(last[i].z, -2.5f, -1.5f);
             Assert.Equal(height, last[i].y, 2);
@@ -262,8 +264,10 @@ public class JobTests
     public void BillboardFacesAwayFromCameraKeepingStartRotation()
     {
         ToTraining();
-        Transform button = GameObject.Find("startButton").transform;
-        Quaternion start = button.GetComponent<Billboard>().DefaultRotation;
+        Transform button = new GameObject("sign").transform;
+        button.position = new Vector3(-1, 1, 3);
+        Quaternion start = button.rotation = Quaternion.Euler(0, 90, 0);
+        button.gameObject.AddComponent<Billboard>();
         Do("head 0 0.5 -1", "wait 0.1");
         Vector3 away = (button.position - Camera.main.transform.position).normalized;
         Vector3 turned = (button.rotation * new Quaternion(-start.x, -start.y, -start.z, start.w)) * Vector3.forward;

@@ -125,17 +125,20 @@ public class JobTests
         Assert.Contains("\"Position\": \"" + position + "\",\n\"Lane\": \"All\"", Log);
     }
 
-    [Fact]
-    public void AnimalWaveComesDownTraineesLaneWithHintToFreeSide()
+    [Theory]
+    [InlineData(-0.6f, "LeftBar", "right", "Left")]
+    [InlineData(0f, "MidBar", "leftright", "Middle")]
+    [InlineData(0.6f, "RightBar", "left", "Right")]
+    public void AnimalWaveComesDownTraineesLaneWithHintToFreeSide(float x, string kind, string hint, string lane)
     {
         ToTraining();
-        Do("head 0.6 0 0", "wait 0.1");
+        Do(FormattableString.Invariant($"head {x} 0 0"), "wait 0.1");
         StartSet(AnimalSeed);
         Transform animal = Assert.Single(Obstacles());
-        Assert.Equal("RightBar", animal.name);
-        Assert.Equal(0.6f, animal.position.x);
-        Assert.Equal("left", Get<RawImage>("HUDImage").texture.name);
-        Assert.Contains("\"Lane\": \"Right\",\n\"Type\": \"Cow\"", Log);
+        Assert.Equal(kind, animal.name);
+        Assert.Equal(x, animal.position.x);
+        Assert.Equal(hint, Get<RawImage>("HUDImage").texture.name);
+        Assert.Contains("\"Lane\": \"" + lane + "\",\n\"Type\": \"Cow\"", Log);
     }
 
     [Theory]
@@ -164,12 +167,14 @@ public class JobTests
     }
 
     [Fact]
-    public void SquattingUnderBirdsGivesThumbsUp()
+    public void PassingObstacleWithoutHitGivesThumbsUp()
     {
         ToTraining();
-        StartSet(BirdSeed);
-        Do("wait 3", "head 0 -0.5 0", "wait 1.5", "head 0 0 0", "wait 0.3");
-        Assert.DoesNotContain("redX", Screen);
+        StartSet(BarrelSeed);
+        Do("wait 0.5", "head 0 0.2 0", "wait 3");
+        int seen = Screen.Length;
+        Do("wait 1.5");
+        Assert.Contains("show HUDImage", Screen.Substring(seen));
         Assert.Contains("sound ObstacleSpawner", Screen);
         Assert.Equal("thumbs_up", Get<RawImage>("HUDImage").texture.name);
     }
@@ -186,13 +191,14 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData(false, 1)]
-    [InlineData(true, 0)]
-    public void BarrelUnderHeadIsAHitUnlessSteppedUp(bool stepUp, int hits)
+    [InlineData(3f, 0)]
+    [InlineData(3.8f, 0)]
+    [InlineData(6f, 1)]
+    public void BarrelUnderHeadIsAHitUnlessSteppedUpWithinLockTime(float stepUpAt, int hits)
     {
         ToTraining();
         StartSet(BarrelSeed);
-        Do("wait 3", stepUp ? "head 0 0.2 0" : "head 0 0 0", "wait 3");
+        Do(FormattableString.Invariant($"wait {stepUpAt}"), "head 0 0.2 0", "wait 2");
         Assert.Equal(hits, Count(Log, "\"Obstacle\": \"BottomBar\""));
     }
 

@@ -76,10 +76,7 @@ namespace UnityEngine.Networking
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public class DownloadHandler
-    {
-        public string text { get; internal set; }
-    }
+    public class DownloadHandler { }
 
     public class DownloadHandlerBuffer : DownloadHandler { }
 
@@ -121,11 +118,8 @@ namespace UnityEngine.Networking
                     request.Content = new ByteArrayContent(uploadHandler.data);
                     if (headers.TryGetValue("Content-Type", out string type)) request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(type);
                 }
-                foreach (KeyValuePair<string, string> h in headers)
-                    if (h.Key != "Content-Type") request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 HttpResponseMessage response = client.Send(request);
                 responseCode = (long)response.StatusCode;
-                if (downloadHandler != null) downloadHandler.text = response.Content.ReadAsStringAsync().Result;
                 isHttpError = responseCode >= 400;
                 if (isHttpError) error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
             }

@@ -83,7 +83,8 @@ namespace UnityEngine
             return c;
         }
 
-        static IEnumerable<GameObject> Live() => Host.objects.Where(o => o.activeInHierarchy && !o.destroyed).ToList();
+        /// <summary>The objects in play, active in the hierarchy, in the order they were made.</summary>
+        internal static IEnumerable<GameObject> Live() => Host.objects.Where(o => o.activeInHierarchy && !o.destroyed);
 
         public static GameObject Find(string name) => Live().FirstOrDefault(o => o.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Live().FirstOrDefault(o => o.tag == tag);

@@ -49,7 +49,7 @@ namespace UnityEngine
         internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static List<Collider> Colliders() =>
-            Host.objects.Where(o => o.activeInHierarchy && !o.destroyed).SelectMany(o => o.components.OfType<Collider>()).ToList();
+            GameObject.Live().SelectMany(o => o.components.OfType<Collider>()).ToList();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {

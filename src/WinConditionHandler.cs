@@ -40,6 +40,7 @@ public class WinConditionHandler : MonoBehaviour
         if (headScript.numberOfSideStepsDone >= ConfigManager.sideTar && headScript.numberOfSquatsDone >= ConfigManager.squatTar && headScript.numberOfStepUpsDone >= ConfigManager.stepTar && !won)
         {
             won = true;
+            trainingStopButton.OnSelect();
 
             hudText.SetActive(true);
             hudText.GetComponent<Text>().text = ConfigManager.winMsg;
@@ -52,8 +53,6 @@ public class WinConditionHandler : MonoBehaviour
             hudImage.GetComponent<RawImage>().texture = thumb;
 
             audioSource.Play();
-
-            trainingStopButton.OnSelect();
         }
     }
 }

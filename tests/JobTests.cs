@@ -335,11 +335,11 @@ public class JobTests
         Do("wait 0.1");
         Assert.True(Head.trainingStarted);
         Head.numberOfStepUpsDone = ConfigManager.stepTar;
-        int seen = Screen.Length;
         Do("wait 0.1");
-        string shown = Screen.Substring(seen);
-        Assert.Contains("text HUDText: " + ConfigManager.winMsg.Replace("\n", " / "), shown);
-        Assert.Contains("image HUDImage: thumbs_up", shown);
+        GameObject hudImage = GameObject.FindGameObjectWithTag("HUDImage");
+        Assert.Equal(ConfigManager.winMsg, GameObject.FindGameObjectWithTag("HUDText").GetComponent<Text>().text);
+        Assert.True(hudImage.activeSelf);
+        Assert.Equal("thumbs_up", hudImage.GetComponent<RawImage>().texture.name);
         Assert.Contains("\"Type\" : \"SetStop\"", Log);
         Assert.False(Head.trainingStarted);
     }

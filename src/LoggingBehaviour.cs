@@ -132,10 +132,10 @@ public class LoggingBehaviour : MonoBehaviour
         string t;
         string t2;
 
-        // timer holds seconds since this component started; 125.7 s gives "02" and "06" by
-        // rounding, shown as 02:06.
-        t = Mathf.Floor(timer / 60).ToString("00");
-        t2 = (timer % 60).ToString("00");
+        // timer holds seconds since this component started, rounded to whole seconds here; 125.7 s
+        // gives "02" and "06", shown as 02:06.
+        t = Mathf.Floor(Mathf.Round(timer) / 60).ToString("00");
+        t2 = (Mathf.Round(timer) % 60).ToString("00");
 
         string s = "\"FinalResults\" : [{\n";
         s += "\"Trainingduration\": \"" + t + ":" + t2 + "\",\n";
@@ -185,6 +185,7 @@ public class LoggingBehaviour : MonoBehaviour
         {
             Debug.Log("Status Code: " + www.responseCode);
         }
+        www.Dispose();
         yield return null;
 
     }

@@ -367,6 +367,9 @@ public class TrainingStartButton : MonoBehaviour
                         return;
                     }
                 }
+                // No lane is under the player, so another sector is drawn for this wave.
+                isSpawning = false;
+                SpawnObstacle();
             }
         }
     }

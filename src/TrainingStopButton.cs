@@ -102,10 +102,10 @@ public class TrainingStopButton : MonoBehaviour
         StopAudio();
         hudImage.SetActive(false);
 
-        // Example: 125.7 seconds gives "02" and "05.7" rounded to "06", so "02:06"; a remainder of
-        // 59.6 rounds to "60".
-        string minutes = Mathf.Floor(fDuration / 60).ToString("00");
-        string seconds = (fDuration % 60).ToString("00");
+        // The duration is rounded to whole seconds first: 125.7 seconds gives "02:06", and 59.6
+        // gives "01:00".
+        string minutes = Mathf.Floor(Mathf.Round(fDuration) / 60).ToString("00");
+        string seconds = (Mathf.Round(fDuration) % 60).ToString("00");
 
         // The JSON fragment lives between AddEvent and CloseEvent; the last field has no trailing
         // comma so the object stays valid.

@@ -141,6 +141,15 @@ public class JobTests
         Assert.Contains("\"Lane\": \"" + lane + "\",\n\"Type\": \"Cow\"", Log);
     }
 
+    [Fact]
+    public void BesideTheLanesABirdOrBarrelWaveComesInstead()
+    {
+        ToTraining();
+        Do("head 1.2 0 0", "wait 0.1");
+        StartSet(AnimalSeed);
+        Assert.Equal(3, Obstacles().Length);
+    }
+
     [Theory]
     [InlineData(BirdSeed, 0f)]
     [InlineData(BarrelSeed, -1.23f)]

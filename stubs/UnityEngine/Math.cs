@@ -166,6 +166,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static float Floor(float f) => (float)Math.Floor(f);
+        public static float Round(float f) => (float)Math.Round(f);
         public static float Clamp01(float value) => Math.Max(0, Math.Min(1, value));
     }
 

@@ -85,11 +85,12 @@ namespace UnityEngine.Networking
         public bool isDone { get; internal set; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         readonly string url, method;
+        HttpResponseMessage response;
 
         public UploadHandler uploadHandler;
         public DownloadHandler downloadHandler;
@@ -118,7 +119,7 @@ namespace UnityEngine.Networking
                     request.Content = new ByteArrayContent(uploadHandler.data);
                     if (headers.TryGetValue("Content-Type", out string type)) request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(type);
                 }
-                HttpResponseMessage response = client.Send(request);
+                response = client.Send(request);
                 responseCode = (long)response.StatusCode;
                 isHttpError = responseCode >= 400;
                 if (isHttpError) error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
@@ -130,5 +131,8 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
+
+        /// <summary>Releases the answer that the request received.</summary>
+        public void Dispose() => response?.Dispose();
     }
 }

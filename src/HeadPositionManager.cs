@@ -285,7 +285,7 @@ public class HeadPositionManager : MonoBehaviour
     /// Each call starts its own coroutine, so an earlier one can hide the image while a newer one
     /// is still showing it.
     /// </summary>
-    IEnumerator DisyplayHUD(GameObject HUDImage, Texture tex, float delay)
+    IEnumerator DisplayHUD(GameObject HUDImage, Texture tex, float delay)
     {
         HUDImage.SetActive(true);
         HUDImage.GetComponent<RawImage>().texture = tex;
@@ -321,7 +321,7 @@ public class HeadPositionManager : MonoBehaviour
             numberOfSideStepsDone++;
             numberOfSideStepsDoneTotal++;
             StartCoroutine(ToggleBoolTrue(0.85f));
-            StartCoroutine(DisyplayHUD(hudImage, thumb, 1f));
+            StartCoroutine(DisplayHUD(hudImage, thumb, 1f));
 
             string entry = logger.AddEvent(LoggingBehaviour.EVENTTYPE_MOVEMENT);
             entry += "\"Type\" : \"Sidestep\",\n";
@@ -362,7 +362,7 @@ public class HeadPositionManager : MonoBehaviour
             headRotation.x < ConfigManager.offsetHeadRotation && headRotation.x > -ConfigManager.offsetHeadRotation) //Check normalied height, compare to start, and one difference, also avoid forwadr and backwards whrnm hitting the desk
         {
 
-            StartCoroutine(DisyplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
+            StartCoroutine(DisplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
 
             steppedUp = false;
             stepUpBool = true;
@@ -403,7 +403,7 @@ public class HeadPositionManager : MonoBehaviour
                 numberOfStepUpsDone++;
                 numberOfStepUpsDoneTotal++;
 
-                StartCoroutine(DisyplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
+                StartCoroutine(DisplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
                 audioSource.Play();
 
                 string entry = logger.AddEvent(LoggingBehaviour.EVENTTYPE_MOVEMENT);
@@ -455,7 +455,7 @@ public class HeadPositionManager : MonoBehaviour
                 numberOfSquatsDone++;
                 numberOfSquatsDoneTotal++;
                 audioSource.Play(); //Play Feedback Sound
-                StartCoroutine(DisyplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
+                StartCoroutine(DisplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
 
                 string entry = logger.AddEvent(LoggingBehaviour.EVENTTYPE_MOVEMENT);
                 entry += "\"Type\" : \"Squat\",\n";
@@ -495,7 +495,7 @@ public class HeadPositionManager : MonoBehaviour
             numberOfSquatsDoneTotal++;
             squating = false;
             kneeBendBool = true;
-            StartCoroutine(DisyplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
+            StartCoroutine(DisplayHUD(hudImage, thumb, ConfigManager.fShowHUDImageTime));
 
             string entry = logger.AddEvent(LoggingBehaviour.EVENTTYPE_MOVEMENT);
             entry += "\"Type\" : \"Squat\",\n";

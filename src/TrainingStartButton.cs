@@ -90,7 +90,7 @@ public class TrainingStartButton : MonoBehaviour
     /// Every call runs its own coroutine. Each one hides the image after its delay, whichever
     /// texture is showing then.
     /// </summary>
-    IEnumerator DisyplayHUD(GameObject HUDImage, Texture tex, float delay)
+    IEnumerator DisplayHUD(GameObject HUDImage, Texture tex, float delay)
     {
         HUDImage.SetActive(true);
         HUDImage.GetComponent<RawImage>().texture = tex;
@@ -246,7 +246,7 @@ public class TrainingStartButton : MonoBehaviour
             if (sTmp == ConfigManager.TOP)
             {
                 // Birds fill all three lanes, so the hint asks the player to squat under them.
-                StartCoroutine(DisyplayHUD(hudImage, texDown, ConfigManager.fShowHUDImageTime));
+                StartCoroutine(DisplayHUD(hudImage, texDown, ConfigManager.fShowHUDImageTime));
                 Vector3 scale = new Vector3(3.2f, 3.2f, 3.2f);
                 Vector3 rotation = new Vector3(0, 180, 0);
                 float y = 0;
@@ -272,7 +272,7 @@ public class TrainingStartButton : MonoBehaviour
             {
                 // new barrel being created 
 
-                StartCoroutine(DisyplayHUD(hudImage, texUp, ConfigManager.fShowHUDImageTime));
+                StartCoroutine(DisplayHUD(hudImage, texUp, ConfigManager.fShowHUDImageTime));
                 Vector3 scale = new Vector3(0.7f, 0.7f, 0.7f);
                 Vector3 rotation = new Vector3(0, 0, 0);
                 float y = disp.posMid.y + 0.37f;
@@ -318,7 +318,7 @@ public class TrainingStartButton : MonoBehaviour
                     {
                         // Only the lane under the player gets an obstacle, and the hint points to
                         // a free side.
-                        StartCoroutine(DisyplayHUD(hudImage, texLeftRight, ConfigManager.fShowHUDImageTime));
+                        StartCoroutine(DisplayHUD(hudImage, texLeftRight, ConfigManager.fShowHUDImageTime));
 
                         MoveTowardPlayer script1 = GetNewObstacle(GetPigOrCow(), ConfigManager.MIDBAR, parentTrans, obstacleSpawner, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
                         script1.gameObject.AddComponent<Rigidbody>().isKinematic = true;
@@ -335,7 +335,7 @@ public class TrainingStartButton : MonoBehaviour
                     else if (hits[i].collider.name.Contains("Left"))
                     {
                         // The player stands in the left lane, so the hint points right.
-                        StartCoroutine(DisyplayHUD(hudImage, texRight, ConfigManager.fShowHUDImageTime));
+                        StartCoroutine(DisplayHUD(hudImage, texRight, ConfigManager.fShowHUDImageTime));
 
                         MoveTowardPlayer script2 = GetNewObstacle(GetPigOrCow(), ConfigManager.LEFTBAR, parentTrans, obstacleSpawnerLeft, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
                         script2.gameObject.AddComponent<Rigidbody>().isKinematic = true;
@@ -352,7 +352,7 @@ public class TrainingStartButton : MonoBehaviour
                     else if (hits[i].collider.name.Contains("Right"))
                     {
                         // The player stands in the right lane, so the hint points left.
-                        StartCoroutine(DisyplayHUD(hudImage, texLeft, ConfigManager.fShowHUDImageTime));
+                        StartCoroutine(DisplayHUD(hudImage, texLeft, ConfigManager.fShowHUDImageTime));
 
                         MoveTowardPlayer script3 = GetNewObstacle(GetPigOrCow(), ConfigManager.RIGHTBAR, parentTrans, obstacleSpawnerRight, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
                         script3.gameObject.AddComponent<Rigidbody>().isKinematic = true;

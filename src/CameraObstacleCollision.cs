@@ -66,22 +66,22 @@ public class CameraObstacleCollision : MonoBehaviour
 
             
 
-            string s = "\"CollisionCount\": \"" + collCount + "\"";
+            string countField = "\"CollisionCount\": \"" + collCount + "\"";
             // Skips the log entry if this count was already logged, so one hit is written once
             // even if both paths fire for it.
-            if (!logger.loggingJSON.Contains(s))
+            if (!logger.loggingJSON.Contains(countField))
             {
-                string t = logger.AddEvent(LoggingBehaviour.EVENTTYPE_COLLISION);
-                t += "\"CollisionCount\": \"" + collCount + "\",\n";
-                t += "\"Obstacle\": \"" + other.name + "\",\n";
-                t += "\"NormalizedDistanceToFloor\": \"" + normDist + "\",\n";
-                t += "\"ActualDistanceToFloor\": \"" + actualDist + "\",\n";
-                t += "\"HeadPosition\": \"" + headScript.headPosition.ToString("F4") + "\",\n";
-                t += "\"HeadRotation\": \"" + headScript.headRotEuler + "\",\n";
-                t += "\"ReferencePosition\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\",\n";
-                t += "\"ReferenceRotation\": \"" + headScript.cameraStartingRotation.ToString("F4") + "\"\n";
-                t += logger.CloseEvent();
-                logger.Add(t);
+                string entry = logger.AddEvent(LoggingBehaviour.EVENTTYPE_COLLISION);
+                entry += "\"CollisionCount\": \"" + collCount + "\",\n";
+                entry += "\"Obstacle\": \"" + other.name + "\",\n";
+                entry += "\"NormalizedDistanceToFloor\": \"" + normDist + "\",\n";
+                entry += "\"ActualDistanceToFloor\": \"" + actualDist + "\",\n";
+                entry += "\"HeadPosition\": \"" + headScript.headPosition.ToString("F4") + "\",\n";
+                entry += "\"HeadRotation\": \"" + headScript.headRotEuler + "\",\n";
+                entry += "\"ReferencePosition\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\",\n";
+                entry += "\"ReferenceRotation\": \"" + headScript.cameraStartingRotation.ToString("F4") + "\"\n";
+                entry += logger.CloseEvent();
+                logger.Add(entry);
             }
         }
 
@@ -144,20 +144,20 @@ public class CameraObstacleCollision : MonoBehaviour
             }
 
 
-            string s = "\"CollisionCount\": \"" + collCount + "\"";
-            if (!logger.loggingJSON.Contains(s))
+            string countField = "\"CollisionCount\": \"" + collCount + "\"";
+            if (!logger.loggingJSON.Contains(countField))
             {
-                string t = logger.AddEvent(LoggingBehaviour.EVENTTYPE_COLLISION);
-                t += "\"CollisionCount\": \"" + collCount + "\",\n";
-                t += "\"Obstacle\": \"BottomBar\",\n";
-                t += "\"NormalizedDistanceToFloor\": \"" + normDist + "\",\n";
-                t += "\"ActualDistanceToFloor\": \"" + actualDist + "\",\n";
-                t += "\"HeadPosition\": \"" + headScript.headPosition.ToString("F4") + "\",\n";
-                t += "\"HeadRotation\": \"" + headScript.headRotEuler + "\",\n";
-                t += "\"ReferencePosition\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\",\n";
-                t += "\"ReferenceRotation\": \"" + headScript.cameraStartingRotation.ToString("F4") + "\"\n";
-                t += logger.CloseEvent();
-                logger.Add(t);
+                string entry = logger.AddEvent(LoggingBehaviour.EVENTTYPE_COLLISION);
+                entry += "\"CollisionCount\": \"" + collCount + "\",\n";
+                entry += "\"Obstacle\": \"BottomBar\",\n";
+                entry += "\"NormalizedDistanceToFloor\": \"" + normDist + "\",\n";
+                entry += "\"ActualDistanceToFloor\": \"" + actualDist + "\",\n";
+                entry += "\"HeadPosition\": \"" + headScript.headPosition.ToString("F4") + "\",\n";
+                entry += "\"HeadRotation\": \"" + headScript.headRotEuler + "\",\n";
+                entry += "\"ReferencePosition\": \"" + headScript.cameraStartingPosition.ToString("F4") + "\",\n";
+                entry += "\"ReferenceRotation\": \"" + headScript.cameraStartingRotation.ToString("F4") + "\"\n";
+                entry += logger.CloseEvent();
+                logger.Add(entry);
             }
             DisplayX();
 

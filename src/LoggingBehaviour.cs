@@ -129,16 +129,16 @@ public class LoggingBehaviour : MonoBehaviour
     /// </summary>
     public void WriteJSONFile()
     {
-        string t;
-        string t2;
+        string minutes;
+        string seconds;
 
         // timer holds seconds since this component started, rounded to whole seconds here; 125.7 s
         // gives "02" and "06", shown as 02:06.
-        t = Mathf.Floor(Mathf.Round(timer) / 60).ToString("00");
-        t2 = (Mathf.Round(timer) % 60).ToString("00");
+        minutes = Mathf.Floor(Mathf.Round(timer) / 60).ToString("00");
+        seconds = (Mathf.Round(timer) % 60).ToString("00");
 
         string s = "\"FinalResults\" : [{\n";
-        s += "\"Trainingduration\": \"" + t + ":" + t2 + "\",\n";
+        s += "\"Trainingduration\": \"" + minutes + ":" + seconds + "\",\n";
         s += "\"Squats\": \"" + head.numberOfSquatsDoneTotal + "\",\n";
         s += "\"Sidesteps\": \"" + head.numberOfSideStepsDoneTotal + "\",\n";
         s += "\"StepUps\": \"" + head.numberOfStepUpsDoneTotal + "\"\n";
@@ -173,10 +173,10 @@ public class LoggingBehaviour : MonoBehaviour
         www.uploadHandler = new UploadHandlerRaw(bodyRaw);
         www.downloadHandler = new DownloadHandlerBuffer();
         www.SetRequestHeader("Content-Type", "application/json");
-        UnityWebRequestAsyncOperation oO = www.SendWebRequest();
+        UnityWebRequestAsyncOperation operation = www.SendWebRequest();
         // Polls once per frame until the request finishes, so the coroutine must keep running on
         // an active object.
-        while (!oO.isDone) { yield return null; }
+        while (!operation.isDone) { yield return null; }
         if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log(www.error);

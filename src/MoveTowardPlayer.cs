@@ -26,7 +26,7 @@ public class MoveTowardPlayer : MonoBehaviour
     private GameObject goalLeft;
     private GameObject goalRight;
     private GameObject goalCenter;
-    private bool check;
+    private bool passed;
     private AudioSource cowAudio;
     private AudioSource pigAudio;
     private AudioSource birdAudio;
@@ -37,7 +37,7 @@ public class MoveTowardPlayer : MonoBehaviour
     {
         camCol = GameObject.FindWithTag("MainCamera").GetComponent<CameraObstacleCollision>();
         doOnce = true;
-        check = false;
+        passed = false;
         this.startButton = GameObject.Find("Managers").GetComponent<TrainingStartButton>();
         this.headScript = GameObject.Find("HeadPositionTracker").GetComponent<HeadPositionManager>();
         this.parentTrans = GameObject.FindGameObjectWithTag("Obstacles").transform;
@@ -89,7 +89,7 @@ public class MoveTowardPlayer : MonoBehaviour
             audioSource.Play();
             DisplayThumb();
             doOnce = false;
-            check = true;
+            passed = true;
             StopAudio();
         }
         // Reaching a goal clears every obstacle and spawns the next one.
@@ -141,9 +141,9 @@ public class MoveTowardPlayer : MonoBehaviour
             // 0.37 raises the bottom bar above the selected floor height; walking animals use
             // 0.02.
             endPosition = new Vector3(goalCenter.transform.position.x, dispSelectedFloor.posMid.y + 0.37f, goalCenter.transform.position.z);
-            // The bar sound loops until success sets check; check is never reset on this
+            // The bar sound loops until success sets passed; passed is never reset on this
             // component.
-            if (check != true && obstacleAudio.isPlaying != true)
+            if (passed != true && obstacleAudio.isPlaying != true)
             {
                 obstacleAudio.Play();
             }

@@ -241,9 +241,9 @@ public class TrainingStartButton : MonoBehaviour
         if (parentTrans.childCount < 1 && !isSpawning)
         {
             isSpawning = true;
-            var sTmp = GetNewSector();
+            var sector = GetNewSector();
 
-            if (sTmp == ConfigManager.TOP)
+            if (sector == ConfigManager.TOP)
             {
                 // Birds fill all three lanes, so the hint asks the player to squat under them.
                 StartCoroutine(DisplayHUD(hudImage, texDown, ConfigManager.fShowHUDImageTime));
@@ -253,9 +253,9 @@ public class TrainingStartButton : MonoBehaviour
                 // One bird prefab is chosen, so all three lanes show the same bird.
                 var bird = GetBird();
 
-                MoveTowardPlayerLeft script1 = GetNewObstacle(bird, ConfigManager.TOPBAR, parentTrans, obstacleSpawnerLeft, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerLeft>();
-                MoveTowardPlayer script2 = GetNewObstacle(bird, ConfigManager.TOPBAR, parentTrans, obstacleSpawner, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
-                MoveTowardPlayerRight script3 = GetNewObstacle(bird, ConfigManager.TOPBAR, parentTrans, obstacleSpawnerRight, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerRight>();
+                GetNewObstacle(bird, ConfigManager.TOPBAR, parentTrans, obstacleSpawnerLeft, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerLeft>();
+                GetNewObstacle(bird, ConfigManager.TOPBAR, parentTrans, obstacleSpawner, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
+                GetNewObstacle(bird, ConfigManager.TOPBAR, parentTrans, obstacleSpawnerRight, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerRight>();
 
                 string eventString = logger.AddEvent(LoggingBehaviour.EVENTTYPE_OBSTACLE);
                 eventString += "\"Position\": \"Top\",\n";
@@ -268,7 +268,7 @@ public class TrainingStartButton : MonoBehaviour
                 return;
             }
 
-            if(sTmp == ConfigManager.BOTTOM)
+            if(sector == ConfigManager.BOTTOM)
             {
                 // new barrel being created 
 
@@ -278,14 +278,14 @@ public class TrainingStartButton : MonoBehaviour
                 float y = disp.posMid.y + 0.37f;
 
                 sCurrentObstacle = "Barrel";
-                MoveTowardPlayerLeft script4 = GetNewObstacle(barrel, ConfigManager.BOTTOMBAR, parentTrans, obstacleSpawnerLeft, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerLeft>();
+                MoveTowardPlayerLeft leftBarrel = GetNewObstacle(barrel, ConfigManager.BOTTOMBAR, parentTrans, obstacleSpawnerLeft, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerLeft>();
                 // Each obstacle gets a kinematic body so physics forces and gravity do not move
                 // it.
-                script4.gameObject.AddComponent<Rigidbody>().isKinematic= true;
-                MoveTowardPlayer script5 = GetNewObstacle(barrel, ConfigManager.BOTTOMBAR, parentTrans, obstacleSpawner, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
-                script5.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-                MoveTowardPlayerRight script6 = GetNewObstacle(barrel, ConfigManager.BOTTOMBAR, parentTrans, obstacleSpawnerRight, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerRight>();
-                script6.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+                leftBarrel.gameObject.AddComponent<Rigidbody>().isKinematic= true;
+                MoveTowardPlayer middleBarrel = GetNewObstacle(barrel, ConfigManager.BOTTOMBAR, parentTrans, obstacleSpawner, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
+                middleBarrel.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+                MoveTowardPlayerRight rightBarrel = GetNewObstacle(barrel, ConfigManager.BOTTOMBAR, parentTrans, obstacleSpawnerRight, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayerRight>();
+                rightBarrel.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 
                 string eventString = logger.AddEvent(LoggingBehaviour.EVENTTYPE_OBSTACLE);
                 eventString += "\"Position\": \"Bottom\",\n";
@@ -299,7 +299,7 @@ public class TrainingStartButton : MonoBehaviour
 
             } 
             
-            if(sTmp == ConfigManager.CENTER)
+            if(sector == ConfigManager.CENTER)
             {
                 // use raycast to determine which lane the player is standing on
                 Vector3 playerPos = GameObject.FindGameObjectWithTag("MainCamera").transform.position;
@@ -320,8 +320,8 @@ public class TrainingStartButton : MonoBehaviour
                         // a free side.
                         StartCoroutine(DisplayHUD(hudImage, texLeftRight, ConfigManager.fShowHUDImageTime));
 
-                        MoveTowardPlayer script1 = GetNewObstacle(GetPigOrCow(), ConfigManager.MIDBAR, parentTrans, obstacleSpawner, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
-                        script1.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+                        MoveTowardPlayer animal = GetNewObstacle(GetPigOrCow(), ConfigManager.MIDBAR, parentTrans, obstacleSpawner, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
+                        animal.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 
                         string eventString = logger.AddEvent(LoggingBehaviour.EVENTTYPE_OBSTACLE);
                         eventString += "\"Position\": \"Center\",\n";
@@ -337,8 +337,8 @@ public class TrainingStartButton : MonoBehaviour
                         // The player stands in the left lane, so the hint points right.
                         StartCoroutine(DisplayHUD(hudImage, texRight, ConfigManager.fShowHUDImageTime));
 
-                        MoveTowardPlayer script2 = GetNewObstacle(GetPigOrCow(), ConfigManager.LEFTBAR, parentTrans, obstacleSpawnerLeft, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
-                        script2.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+                        MoveTowardPlayer animal = GetNewObstacle(GetPigOrCow(), ConfigManager.LEFTBAR, parentTrans, obstacleSpawnerLeft, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
+                        animal.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 
                         string eventString = logger.AddEvent(LoggingBehaviour.EVENTTYPE_OBSTACLE);
                         eventString += "\"Position\": \"Center\",\n";
@@ -354,8 +354,8 @@ public class TrainingStartButton : MonoBehaviour
                         // The player stands in the right lane, so the hint points left.
                         StartCoroutine(DisplayHUD(hudImage, texLeft, ConfigManager.fShowHUDImageTime));
 
-                        MoveTowardPlayer script3 = GetNewObstacle(GetPigOrCow(), ConfigManager.RIGHTBAR, parentTrans, obstacleSpawnerRight, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
-                        script3.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+                        MoveTowardPlayer animal = GetNewObstacle(GetPigOrCow(), ConfigManager.RIGHTBAR, parentTrans, obstacleSpawnerRight, y, scale, rotation).gameObject.AddComponent<MoveTowardPlayer>();
+                        animal.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 
                         string eventString = logger.AddEvent(LoggingBehaviour.EVENTTYPE_OBSTACLE);
                         eventString += "\"Position\": \"Center\",\n";

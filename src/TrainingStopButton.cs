@@ -109,14 +109,14 @@ public class TrainingStopButton : MonoBehaviour
 
         // The JSON fragment lives between AddEvent and CloseEvent; the last field has no trailing
         // comma so the object stays valid.
-        string tmp = logger.AddEvent(LoggingBehaviour.EVENTTYPE_SETSTOP);
-        tmp += "\"Duration\": \"" + minutes + ":" + seconds + "\",\n";
-        tmp += "\"Squats\": \"" + headScript.numberOfSquatsDone + "\",\n";
-        tmp += "\"Sidesteps\": \"" + headScript.numberOfSideStepsDone + "\",\n";
-        tmp += "\"StepUps\": \"" + headScript.numberOfStepUpsDone + "\"\n";
-        tmp += logger.CloseEvent();
+        string eventString = logger.AddEvent(LoggingBehaviour.EVENTTYPE_SETSTOP);
+        eventString += "\"Duration\": \"" + minutes + ":" + seconds + "\",\n";
+        eventString += "\"Squats\": \"" + headScript.numberOfSquatsDone + "\",\n";
+        eventString += "\"Sidesteps\": \"" + headScript.numberOfSideStepsDone + "\",\n";
+        eventString += "\"StepUps\": \"" + headScript.numberOfStepUpsDone + "\"\n";
+        eventString += logger.CloseEvent();
 
-        logger.Add(tmp);
+        logger.Add(eventString);
 
         stopButton.SetActive(false);
         startButton.SetActive(false);

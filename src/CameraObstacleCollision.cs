@@ -29,7 +29,7 @@ public class CameraObstacleCollision : MonoBehaviour
         
         doneonce = false;
         hudImage = GameObject.FindGameObjectWithTag("HUDImage");
-        redX = ((Texture2D)Resources.Load("redX"));
+        redX = (Texture2D)Resources.Load("redX");
         collided = false;
         collCount = 0;
 

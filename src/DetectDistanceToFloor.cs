@@ -16,7 +16,7 @@ public class DetectDistanceToFloor : MonoBehaviour {
     void Update () {
         Vector3 camPos = GameObject.FindGameObjectWithTag("MainCamera").transform.position;
         // The ray length is the max distance of 3; the direction's magnitude has no effect.
-        RaycastHit[] hits = Physics.RaycastAll(new Ray(new Vector3(camPos.x, camPos.y, camPos.z), Vector3.down * 3), 3);
+        RaycastHit[] hits = Physics.RaycastAll(new Ray(camPos, Vector3.down * 3), 3);
         for (int i = 0; i < hits.Length; ++i) {
             if (hits[i].collider.gameObject.name == "debugFloor") {
                 var correctY = hits[i].point.y;

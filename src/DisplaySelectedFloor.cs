@@ -48,7 +48,7 @@ public class DisplaySelectedFloor : MonoBehaviour {
 	void Update () {
 
         //get actual height of the virtual lading-platform's middle part
-        if (selectedFloorMid.gameObject.activeInHierarchy)
+        if (selectedFloorMid.activeInHierarchy)
         {
             // posMid keeps the last value while the middle part is inactive.
             posMid = GameObject.Find("selected_mid").transform.position;

@@ -99,7 +99,7 @@ public class HeadPositionManager : MonoBehaviour
         stepUpBool = true;
         kneeBendBool = true;
 
-        headRotEuler = new Vector3(0, 0, 0);
+        headRotEuler = Vector3.zero;
 
         // repeating log every milliseconds
         // InvokeRepeating(string methodName, float timeDelay, float repeatRate)
@@ -126,9 +126,9 @@ public class HeadPositionManager : MonoBehaviour
             // tracking restarts from zero once the countdown ends.
             countdown -= Time.deltaTime;
             //Reset step variables, so that camera reades from zero
-            Camera.main.gameObject.transform.position = new Vector3(0, 0, 0);
-            arCoreDevice.transform.position = new Vector3(0, 0, 0);
-            headPosition = new Vector3(0, 0, 0);
+            Camera.main.transform.position = Vector3.zero;
+            arCoreDevice.transform.position = Vector3.zero;
+            headPosition = Vector3.zero;
         }
 
         //Fetch player positiion an get data for background image

@@ -48,7 +48,7 @@ public class KalibrationHandler : MonoBehaviour
         managers = GameObject.Find("Managers");
         kalibHUD = GameObject.FindWithTag("KalibHUD");
         kalibrationDone = false;
-        startRot = new Vector3(0f, 0f, 0f);
+        startRot = Vector3.zero;
         endRot = new Vector3(0, 0, 15000);
         head = GameObject.Find("HeadPositionTracker").GetComponent<HeadPositionManager>();
 

@@ -61,7 +61,7 @@ public class LoggingBehaviour : MonoBehaviour
         t += "\"Trainee\": \"" + applicationManager.sTrainee + "\",\n";
         // GetDate and GetTimestamp read the clock separately, so near midnight the date and time
         // can belong to different days.
-        t += "\"Application_Start\": \"" + GetDate() + "_" + GetTimestamp() + "\",\n"; ;
+        t += "\"Application_Start\": \"" + GetDate() + "_" + GetTimestamp() + "\",\n";
 
 
         t += "\"Settings\" : [{\n";
@@ -226,7 +226,7 @@ public class LoggingBehaviour : MonoBehaviour
         }
 
         string h = t.Hour.ToString();
-        if (h.ToString().Length == 1)
+        if (h.Length == 1)
         {
             h = "0" + h;
         }

@@ -44,7 +44,7 @@ public class MoveTowardPlayer : MonoBehaviour
         audioSource = GameObject.Find("ObstacleSpawner").GetComponent<AudioSource>();
 
         hudImage = GameObject.FindGameObjectWithTag("HUDImage");
-        thumb = ((Texture2D)Resources.Load("thumbs_up"));
+        thumb = (Texture2D)Resources.Load("thumbs_up");
         dispSelectedFloor = GameObject.Find("Managers").GetComponent<DisplaySelectedFloor>();
         goalLeft = GameObject.Find("ObstacleGoalLeft");
         goalRight = GameObject.Find("ObstacleGoalRight");
@@ -108,7 +108,7 @@ public class MoveTowardPlayer : MonoBehaviour
             // Walks children from last to first so indices stay valid while destroying.
             for (int i = parentTrans.childCount; i > 0; --i)
             {
-                if ((bool)parentTrans.GetChild(i - 1).gameObject)
+                if (parentTrans.GetChild(i - 1).gameObject)
                 {
                     Destroy(parentTrans.GetChild(i - 1).gameObject);
                 }

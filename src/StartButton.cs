@@ -17,7 +17,7 @@ public class StartButton : MonoBehaviour
 
     void Awake()
     {
-        countdownText = GameObject.Find("CountdownText").GetComponent<UnityEngine.UI.Text>();
+        countdownText = GameObject.Find("CountdownText").GetComponent<Text>();
         startButton = GameObject.Find("Startbutton");
         infoButton = GameObject.Find("Infobutton");
     }

@@ -132,8 +132,7 @@ public class TrainingStartButton : MonoBehaviour
     /// </summary>
     Transform GetNewObstacle(Transform type, string name, Transform parent, GameObject currentSpawner, float y, Vector3 localScale, Vector3 rotation)
     {
-        Quaternion rot = new Quaternion(obstacleSpawner.transform.rotation.x, obstacleSpawner.transform.rotation.y, obstacleSpawner.transform.rotation.z, obstacleSpawner.transform.rotation.w);
-        Transform spawnedObject = Instantiate(type, new Vector3(currentSpawner.transform.position.x, y, currentSpawner.transform.position.z), rot);
+        Transform spawnedObject = Instantiate(type, new Vector3(currentSpawner.transform.position.x, y, currentSpawner.transform.position.z), obstacleSpawner.transform.rotation);
         spawnedObject.transform.Rotate(rotation);
         spawnedObject.name = name;
         // The name doubles as the tag, so every ConfigManager bar string must exist as a Unity tag
@@ -274,7 +273,7 @@ public class TrainingStartButton : MonoBehaviour
 
                 StartCoroutine(DisplayHUD(hudImage, texUp, ConfigManager.fShowHUDImageTime));
                 Vector3 scale = new Vector3(0.7f, 0.7f, 0.7f);
-                Vector3 rotation = new Vector3(0, 0, 0);
+                Vector3 rotation = Vector3.zero;
                 float y = disp.posMid.y + 0.37f;
 
                 sCurrentObstacle = "Barrel";

@@ -39,8 +39,8 @@ public class TriggerButtonWithGaze : MonoBehaviour
     {
 
         Transform cam = GameObject.FindGameObjectWithTag("MainCamera").transform;
-        Ray ray = new Ray(cam.transform.position, cam.forward * 100);
-        Debug.DrawRay(cam.transform.position, cam.forward * 100);
+        Ray ray = new Ray(cam.position, cam.forward * 100);
+        Debug.DrawRay(cam.position, cam.forward * 100);
 
         // Only the button names matter; any other hit, or no hit, resets the countdown and the
         // colours.
